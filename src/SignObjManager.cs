@@ -623,7 +623,7 @@ namespace DaldaZo
                             m_bEnableDateTimeInfo = Convert.ToBoolean(strData);
                         }
 
-                        m_nLastConsoleCommandID = CommandEnum.CMDID_GET_FINAL_SIGN_IMAGE_BASE64_DATA;
+                        m_nLastSignPadCommandID = CommandEnum.CMDID_GET_FINAL_SIGN_IMAGE_BASE64_DATA;
                         bPostMessage = true;
 
                         break;

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace DaldaZo
+{
+    public partial class App : Application
+    {
+    }
+}
