@@ -9,17 +9,17 @@ using Xunit;
 namespace DaldaZo.Tests
 {
     // Console_Command and SignPad_Command post to the WPF main window, which does not run here:
-    // these tests hand results in as the main window does and read them as the pages' polls do.
+    // these tests hand results in as the main window does and poll through the pages' host object.
     public class SignObjManagerTests
     {
         private static TALVORIAWebSignEvent ConsolePoll()
         {
-            return JsonConvert.DeserializeObject<TALVORIAWebSignEvent>(SignObjManager.Console_GetCommandResult());
+            return JsonConvert.DeserializeObject<TALVORIAWebSignEvent>(new SignObj().Console_GetCommandResult());
         }
 
         private static TALVORIAWebSignEvent SignPadPoll()
         {
-            return JsonConvert.DeserializeObject<TALVORIAWebSignEvent>(SignObjManager.SignPad_GetCommandResult());
+            return JsonConvert.DeserializeObject<TALVORIAWebSignEvent>(new SignObj().SignPad_GetCommandResult());
         }
 
         [Fact]
