@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -14,6 +15,10 @@ namespace DaldaZo
         public static extern bool PostMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
         private SignPadDevice m_signPadDevice = new SignPadDevice();
+        private bool m_bSignPadDeviceOpened = false;
+
+        // the page pushed to the sign pad, null while none is
+        private SignPadWindow m_signPadWindow = null;
 
         public MainWindow()
         {
@@ -51,17 +56,20 @@ namespace DaldaZo
             return IntPtr.Zero;
         }
 
-        private void DoCommand(int nCommandID)
+        private async void DoCommand(int nCommandID)
         {
             DebugWriter.WriteLog("MainWindow.DoCommand(), nCommandID = " + nCommandID.ToString());
             switch (nCommandID)
             {
                 case CommandEnum.CMDID_INITIAL:
-                    SignObjManager.Console_UpdateCommandResult_CMDID_INITIAL(m_signPadDevice.Open());
+                    m_bSignPadDeviceOpened = m_signPadDevice.Open();
+                    SignObjManager.Console_UpdateCommandResult_CMDID_INITIAL(m_bSignPadDeviceOpened);
                     break;
 
                 case CommandEnum.CMDID_UNINITIAL:
+                    ClosePushWebPage();
                     m_signPadDevice.Close();
+                    m_bSignPadDeviceOpened = false;
                     SignObjManager.Console_UpdateCommandResult_CMDID_UNINITIAL();
                     break;
 
@@ -74,8 +82,100 @@ namespace DaldaZo
                     break;
 
                 case CommandEnum.CMDID_SEND_MSG_FROM_SIGNPAD_WEBPAGE:
-                    webView.CoreWebView2.PostWebMessageAsString(SignObjManager.m_strSendMsgFromSignPadWebPage);
+                    webView.CoreWebView2?.PostWebMessageAsString(SignObjManager.m_strSendMsgFromSignPadWebPage);
                     break;
+
+                case CommandEnum.CMDID_PUSH_WEBPAGE_TO_SIGNPAD:
+                    if (m_bSignPadDeviceOpened)
+                    {
+                        ClosePushWebPage();
+                        m_signPadWindow = new SignPadWindow(SignObjManager.m_strURL);
+                        m_signPadWindow.Show();
+                        SignObjManager.Console_UpdateCommandResult_CMDID_PUSH_WEBPAGE_TO_SIGNPAD(0);
+                    }
+                    else
+                    {
+                        SignObjManager.Console_UpdateCommandResult_CMDID_PUSH_WEBPAGE_TO_SIGNPAD(1);
+                    }
+                    break;
+
+                case CommandEnum.CMDID_CLOSE_PUSH_WEBPAGE_TYPE_SIGN:
+                case CommandEnum.CMDID_CLOSE_PUSH_WEBPAGE_TYPE_MULTI_SIGN:
+                    ClosePushWebPage();
+                    break;
+
+                case CommandEnum.CMDID_SEND_MSG_FROM_CONSOLE_WEBPAGE:
+                    m_signPadWindow?.webView.CoreWebView2?.PostWebMessageAsString(SignObjManager.m_strSendMsgFromConsoleWebPage);
+                    break;
+
+                // sign pad web page...
+                case CommandEnum.CMDID_ENABLE_SIGNPAD_MOUSE:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_ENABLE_SIGNPAD_MOUSE(m_signPadDevice.EnableMouse(SignObjManager.m_bEnableSignPadMouse));
+                    break;
+
+                case CommandEnum.CMDID_UPDATE_SIGN_CANVAS_INFO:
+                    m_signPadWindow.UpdateSignCanvas(SignObjManager.m_currentUpdateSignCanvasInfo.Data);
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_UPDATE_SIGN_CANVAS_INFO(true);
+                    break;
+
+                case CommandEnum.CMDID_CLEAR_SIGN_CANVAS_DATA:
+                    m_signPadWindow.inkCanvas.Strokes.Clear();
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_CLEAR_SIGN_CANVAS_DATA(0);
+                    break;
+
+                case CommandEnum.CMDID_GET_FINAL_SIGN_IMAGE_BASE64_DATA:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_GET_FINAL_SIGN_IMAGE_BASE64_DATA(
+                        m_signPadWindow.GetSignImagePNGBase64(false, SignObjManager.m_bEnableDateTimeInfo));
+                    break;
+
+                case CommandEnum.CMDID_GET_SIGN_IMAGE_BASE64_DATA:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_GET_SIGN_IMAGE_BASE64_DATA(
+                        m_signPadWindow.GetSignImagePNGBase64(true, false), await m_signPadWindow.GetWebPagePDFBase64(),
+                        m_signPadWindow.GetSignSVGBase64(), m_signPadWindow.GetSignFPFeatureBase64());
+                    break;
+
+                case CommandEnum.CMDID_GET_MULTI_SIGN_IMAGE_BASE64_DATA:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_GET_MULTI_SIGN_IMAGE_BASE64_DATA(
+                        m_signPadWindow.GetSignImagePNGBase64(true, SignObjManager.m_bEnableDateTimeInfo),
+                        m_signPadWindow.GetSignSVGBase64(), m_signPadWindow.GetSignFPFeatureBase64());
+                    break;
+
+                case CommandEnum.CMDID_SIGN_COMPLETED:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_SIGN_COMPLETED();
+                    break;
+
+                case CommandEnum.CMDID_SERVICE_REVIEWS_COMPLETED:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_SERVICE_REVIEWS_COMPLETED();
+                    break;
+
+                case CommandEnum.CMDID_MULTI_SIGN_COMPLETED:
+                    SignObjManager.SignPad_UpdateCommandResult_CMDID_MULTI_SIGN_COMPLETED(await m_signPadWindow.GetWebPagePDFBase64());
+                    break;
+
+                case CommandEnum.CMDID_DELETE_LOCAL_FILE:
+                    {
+                        bool bResult = true;
+                        try
+                        {
+                            File.Delete(SignObjManager.m_strToBeDeletedLocalFilePath);
+                        }
+                        catch (Exception ex)
+                        {
+                            DebugWriter.WriteLog("MainWindow.DoCommand(), CMDID_DELETE_LOCAL_FILE failed: " + ex.Message);
+                            bResult = false;
+                        }
+                        SignObjManager.SignPad_UpdateCommandResult_CMDID_DELETE_LOCAL_FILE(bResult);
+                        break;
+                    }
+            }
+        }
+
+        private void ClosePushWebPage()
+        {
+            if (m_signPadWindow != null)
+            {
+                m_signPadWindow.Close();
+                m_signPadWindow = null;
             }
         }
 
@@ -85,6 +185,7 @@ namespace DaldaZo
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 SignObjManager.Console_UpdateCommandResult_SignPadDeviceError();
+                ClosePushWebPage();
             }));
         }
     }
