@@ -359,6 +359,7 @@ namespace DaldaZo
                             m_bReturnSignImageBase64Data = false;
                             m_strSignImageBase64Data = string.Empty;
                             m_strSignSVGImageBase64Data = string.Empty;
+                            m_strSignFPFeatureBase64Data = string.Empty;
                             m_strReturnSignId = string.Empty;
                         }
                         else if (m_nGetPushWebPageToSignPadResult == 4) // driver knows "Multi-Sign Completed" is done....
@@ -436,6 +437,7 @@ namespace DaldaZo
                             m_bReturnSignImageBase64Data = false;
                             m_strSignImageBase64Data = string.Empty;
                             m_strSignSVGImageBase64Data = string.Empty;
+                            m_strSignFPFeatureBase64Data = string.Empty;
 
 
                             m_strPDFBase64Data = string.Empty;
@@ -871,12 +873,14 @@ namespace DaldaZo
                         if (m_nGetClearSignCanvasDataResult == 1)
                         {
                             m_nGetClearSignCanvasDataResult = -1;
+                            m_nLastSignPadCommandID = CommandEnum.CMDID_UPDATE_SIGN_CANVAS_INFO;
                             DebugWriter.WriteLog("SignPad_GetCommandResult(), Rx CMDID_CLEAR_SIGN_CANVAS_DATA, talvoRiaWebSignEvent.Result = 'Success'");
                             talvoRiaWebSignEvent.Result = "Success";
                         }
                         else if (m_nGetClearSignCanvasDataResult == 0)
                         {
                             m_nGetClearSignCanvasDataResult = -1;
+                            m_nLastSignPadCommandID = CommandEnum.CMDID_UPDATE_SIGN_CANVAS_INFO;
                             DebugWriter.WriteLog("SignPad_GetCommandResult(), Rx CMDID_CLEAR_SIGN_CANVAS_DATA, talvoRiaWebSignEvent.Result = 'Failed'");
                             talvoRiaWebSignEvent.Result = "Failed";
                         }
@@ -1162,7 +1166,7 @@ namespace DaldaZo
         {
             DebugWriter.WriteLog("SignPad_UpdateCommandResult_CMDID_UPDATE_SIGN_CANVAS_INFO() enter, bResult = " + bResult.ToString());
 
-            m_nGetUpdateSignCanvasInfoResult = 1;
+            m_nGetUpdateSignCanvasInfoResult = bResult ? 1 : 0;
         }
 
         public static void SignPad_UpdateCommandResult_CMDID_UPDATE_SIGN_CANVAS_INFO(string strNewSignPNGBase64Data)
@@ -1179,7 +1183,6 @@ namespace DaldaZo
         public static void SignPad_UpdateCommandResult_CMDID_CLEAR_SIGN_CANVAS_DATA(short sErrorId)
         {
             DebugWriter.WriteLog("SignPad_UpdateCommandResult_CMDID_CLEAR_SIGN_CANVAS_DATA() enter, sErrorId = " + sErrorId.ToString());
-            m_nLastSignPadCommandID = CommandEnum.CMDID_UPDATE_SIGN_CANVAS_INFO;
 
             if (sErrorId == 0)
             {
@@ -1282,7 +1285,7 @@ namespace DaldaZo
         public static void SignPad_UpdateCommandResult_CMDID_DELETE_LOCAL_FILE(bool bResult)
         {
             DebugWriter.WriteLog("SignPad_UpdateCommandResult_CMDID_DELETE_LOCAL_FILE() enter, bResult = " + bResult.ToString());
-            m_nDeleteLocalFileResult = 1; // delete local file function is done!!
+            m_nDeleteLocalFileResult = bResult ? 1 : 0; // delete local file function is done!!
         }
 
         public static void SignPad_UpdateCommandResult_CMDID_MULTI_SIGN_COMPLETED(string strPDFBase64Data)

@@ -55,6 +55,15 @@ namespace DaldaZo.Tests
             Assert.Equal("NewSignData", evt.Result);
             Assert.Equal("second", evt.Data);
             Assert.Equal("Processing", SignPadPoll().Result);
+
+            // the clear's result is read once, then the polls go back to the canvas's new sign data
+            SignObjManager.m_nLastSignPadCommandID = CommandEnum.CMDID_CLEAR_SIGN_CANVAS_DATA;
+            SignObjManager.SignPad_UpdateCommandResult_CMDID_CLEAR_SIGN_CANVAS_DATA(0);
+            evt = SignPadPoll();
+            Assert.Equal(CommandEnum.CMDID_CLEAR_SIGN_CANVAS_DATA, evt.Command);
+            Assert.Equal("Success", evt.Result);
+            SignObjManager.SignPad_UpdateCommandResult_CMDID_UPDATE_SIGN_CANVAS_INFO("third");
+            Assert.Equal("third", SignPadPoll().Data);
         }
 
         [Fact]
