@@ -114,8 +114,6 @@ namespace DaldaZo
 
             bool bRet = true;
 
-            string strCompareToResult = String.Empty;
-
             bool bPostMessage = false;
 
             //Convert from type string to type JObject:
@@ -132,8 +130,6 @@ namespace DaldaZo
                         DebugWriter.WriteLog("Console_Command(), Rx CMDID_INITIAL...");
 
                         var cmd = JsonConvert.DeserializeObject<_RxBasicInfo>(jsondata);
-                        string strData = cmd.Data;
-
                         m_nSignPadConnected = (int)SignPadConnectedStateEnum.SIGNPAD_CONNECTED_NOBESETYET;
                         m_nLastConsoleCommandID = CommandEnum.CMDID_INITIAL;
 
@@ -147,8 +143,6 @@ namespace DaldaZo
                         DebugWriter.WriteLog("Console_Command(), Rx CMDID_UNINITIAL...");
 
                         var cmd = JsonConvert.DeserializeObject<_RxBasicInfo>(jsondata);
-                        string strData = cmd.Data;
-
                         m_nLastConsoleCommandID = CommandEnum.CMDID_UNINITIAL;
 
                         bPostMessage = true;
@@ -177,8 +171,6 @@ namespace DaldaZo
                         DebugWriter.WriteLog("Console_Command(), Rx CMDID_GET_VERSION...");
 
                         var cmd = JsonConvert.DeserializeObject<_RxBasicInfo>(jsondata);
-                        string strData = cmd.Data;
-
                         m_nGetVersionResult = -1;
                         m_strVersion = String.Empty;
                         m_nLastConsoleCommandID = CommandEnum.CMDID_GET_VERSION;
@@ -191,8 +183,6 @@ namespace DaldaZo
                         DebugWriter.WriteLog("Console_Command(), Rx CMDID_GET_SIGNPAD_ID...");
 
                         var cmd = JsonConvert.DeserializeObject<_RxBasicInfo>(jsondata);
-                        string strData = cmd.Data;
-
                         m_nGetSignPadIDResult = -1;
                         m_strSignPadID = String.Empty;
                         m_nLastConsoleCommandID = CommandEnum.CMDID_GET_SIGNPAD_ID;
@@ -522,8 +512,6 @@ namespace DaldaZo
 
             bool bRet = true;
 
-            string strCompareToResult = String.Empty;
-
             bool bPostMessage = false;
             bool bPostMessage2 = false; // if the command is "Sign Completed!!", we need to post 2 messages!
 
@@ -720,14 +708,11 @@ namespace DaldaZo
 
                         m_bReturnPDFBase64Data = Convert.ToBoolean(rxMultiSignCompletedInfo.Data);
 
-                        string strMsg = rxMultiSignCompletedInfo.Data2;
-                        m_bReturnMultiSignImageBase64DataList[0] = Convert.ToBoolean(strMsg);
+                        m_bReturnMultiSignImageBase64DataList[0] = Convert.ToBoolean(rxMultiSignCompletedInfo.Data2);
 
-                        strMsg = rxMultiSignCompletedInfo.Data3;
-                        m_bReturnMultiSignImageBase64DataList[1] = Convert.ToBoolean(strMsg);
+                        m_bReturnMultiSignImageBase64DataList[1] = Convert.ToBoolean(rxMultiSignCompletedInfo.Data3);
 
-                        strMsg = rxMultiSignCompletedInfo.Data4;
-                        m_bReturnMultiSignImageBase64DataList[2] = Convert.ToBoolean(strMsg);
+                        m_bReturnMultiSignImageBase64DataList[2] = Convert.ToBoolean(rxMultiSignCompletedInfo.Data4);
 
                         m_strReturnSignId = rxMultiSignCompletedInfo.Data5;
                         DebugWriter.WriteLog("SignPad_Command(), m_strReturnSignId = " + m_strReturnSignId);
@@ -1105,12 +1090,12 @@ namespace DaldaZo
             if (!string.IsNullOrEmpty(strVersion))
             {
                 m_strVersion = strVersion;
-                m_nGetVersionResult = (int)1;
+                m_nGetVersionResult = 1;
             }
             else
             {
                 m_strVersion = string.Empty;
-                m_nGetVersionResult = (int)0;
+                m_nGetVersionResult = 0;
             }
         }
 
