@@ -69,7 +69,7 @@ namespace DaldaZo
         private static string m_strSignSVGImageBase64Data = string.Empty;
         private static string m_strSignFPFeatureBase64Data = string.Empty;
 
-        // MMC2020_116 sign completed...
+        // sign completed...
         private static int m_nGetSignCompletedResult = -1;
         private static bool m_bReturnSignImageBase64Data = false;
         private static bool m_bReturnPDFBase64Data = false;
@@ -95,7 +95,7 @@ namespace DaldaZo
         private static List<string> m_strMultiSignSVGImageBase64DataList = new List<string>(SAVE_MULTI_SIGN_IMAGE_ID_MAX) { string.Empty, string.Empty, string.Empty };
         private static List<string> m_strMultiSignFPFeatureBase64DataList = new List<string>(SAVE_MULTI_SIGN_IMAGE_ID_MAX) { string.Empty, string.Empty, string.Empty };
 
-        // MMC2020_119 multi sign completed...
+        // multi sign completed...
         private static int m_nGetMultiSignCompletedResult = -1;
         private static int m_nGetMultiSignImageBase64DataResult = -1;
 
