@@ -81,7 +81,7 @@ namespace DaldaZo
         // send msg from signpad webpage...
         public static string m_strSendMsgFromSignPadWebPage = String.Empty;
 
-        private static Queue<string> m_queueList = new Queue<string>();
+        private static Queue<string> m_queueNewSignPNGBase64Data = new Queue<string>();
 
         private const int SAVE_MULTI_SIGN_IMAGE_ID_MIN = 1;
         private const int SAVE_MULTI_SIGN_IMAGE_ID_MAX = 3;
@@ -832,9 +832,9 @@ namespace DaldaZo
                         }
                         else if (m_nGetUpdateSignCanvasInfoResult == 2)
                         {
-                            if (m_queueList.Count() > 0)
+                            if (m_queueNewSignPNGBase64Data.Count() > 0)
                             {
-                                talvoRiaWebSignEvent.Data = m_queueList.Dequeue();
+                                talvoRiaWebSignEvent.Data = m_queueNewSignPNGBase64Data.Dequeue();
                                 DebugWriter.WriteLog("SignPad_GetCommandResult(), Rx CMDID_UPDATE_SIGN_CANVAS_INFO, talvoRiaWebSignEvent.Result = 'NewSignData'");
                                 talvoRiaWebSignEvent.Result = "NewSignData";
                             }
@@ -1160,7 +1160,7 @@ namespace DaldaZo
 
             if (!string.IsNullOrEmpty(strNewSignPNGBase64Data))
             {
-                m_queueList.Enqueue(strNewSignPNGBase64Data);
+                m_queueNewSignPNGBase64Data.Enqueue(strNewSignPNGBase64Data);
                 m_nGetUpdateSignCanvasInfoResult = 2;
             }
         }
